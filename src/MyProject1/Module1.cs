@@ -1,0 +1,261 @@
+namespace IMDSplit
+{
+    using IMDSplit.My;
+    using Microsoft.VisualBasic;
+    using Microsoft.VisualBasic.CompilerServices;
+    using System;
+    using System.IO;
+    using System.Runtime.InteropServices;
+    using System.Windows.Forms;
+
+    [StandardModule]
+    sealed class Module1
+    {
+        [DllImport("kernel32.dll", CharSet=CharSet.Ansi, SetLastError=true, ExactSpelling=true)]
+        public static extern bool AttachConsole(int dwProcessId);
+        [DllImport("kernel32.dll", CharSet=CharSet.Ansi, SetLastError=true, ExactSpelling=true)]
+        public static extern bool FreeConsole();
+        [STAThread]
+        public static void Main(string[] strSubject)
+        {
+            string str = Interaction.Command();
+            string errtext = "";
+            if (str.Length <= 1)
+            {
+                try
+                {
+                    string filelong = Conversions.ToString(prompt("*.imd"));
+                    ParseImage(filelong, ref errtext);
+                    if (Operators.CompareString(errtext, "", false) != 0)
+                    {
+                        Interaction.MsgBox(errtext, MsgBoxStyle.OkOnly, null);
+                    }
+                    return;
+                }
+                catch (Exception exception1)
+                {
+                    ProjectData.SetProjectError(exception1);
+                    Exception exception = exception1;
+                    ProjectData.ClearProjectError();
+                    return;
+                }
+            }
+            AttachConsole(-1);
+            ParseImage(str, ref errtext);
+            if (Operators.CompareString(errtext, "", false) != 0)
+            {
+                Console.WriteLine();
+                Console.WriteLine(errtext);
+                FreeConsole();
+            }
+        }
+
+        public static void ParseImage(string filelong, ref string errtext)
+        {
+            byte RecordType = 0;
+            byte RecordTypeExtra = 0;
+            int blen = 0;
+            bool side2_original_head_bit_set = false;
+            bool disk1_not_blank = false;
+            bool disk2_not_blank = false;
+            byte[] Cylinder_Map = new byte[0x1b];
+            byte[] System_Heads = new byte[0x1b];
+            byte[] Cylinder_Numbers = new byte[0x1b];
+            byte[] Buffer = new byte[0x401];
+            disk1_not_blank = false;
+            disk2_not_blank = false;
+            errtext = "";
+            try
+            {
+                BinaryReader reader2 = new BinaryReader(File.Open(filelong, FileMode.Open, FileAccess.Read, FileShare.Read));
+                string Filename1 = filelong.Substring(0, filelong.ToUpper().IndexOf(".IMD")) + "-1.imd";
+                string Filename2 = filelong.Substring(0, filelong.ToUpper().IndexOf(".IMD")) + "-2.imd";
+                BinaryWriter writer_side_1 = new BinaryWriter(File.Open(Filename1, FileMode.Create, FileAccess.Write));
+                BinaryWriter writer_side_2 = new BinaryWriter(File.Open(Filename2, FileMode.Create, FileAccess.Write));
+                string str1 = "";
+                char headerChar = '\0';
+                while ((headerChar != '\x001a') && (reader2.BaseStream.Position != reader2.BaseStream.Length))
+                {
+                    headerChar = reader2.ReadChar();
+                    str1 = str1 + Conversions.ToString(headerChar);
+                }
+                writer_side_1.Write((str1.Substring(0, str1.Length - 1) + "Side-1\r\n\x001a").ToCharArray());
+                writer_side_2.Write((str1.Substring(0, str1.Length - 1) + "Side-2\r\n\x001a").ToCharArray());
+                while (reader2.BaseStream.Position < reader2.BaseStream.Length)
+                {
+                    RecordType = reader2.ReadByte();
+                    if (RecordType == 0)
+                    {
+                        RecordTypeExtra = reader2.ReadByte();
+                    }
+                    byte cylinder = reader2.ReadByte();
+                    byte flags = reader2.ReadByte();
+                    byte dataRate = (byte) (flags & 0x3f);
+                    byte sectorCount = reader2.ReadByte();
+                    byte encoding = reader2.ReadByte();
+                    blen = (int) Math.Round((double) (128.0 * Math.Pow(2.0, (double) encoding)));
+                    Cylinder_Numbers = reader2.ReadBytes(sectorCount);
+                    if ((flags & 0x80) != 0)
+                    {
+                        Cylinder_Map = reader2.ReadBytes(sectorCount);
+                    }
+                    if ((flags & 0x40) != 0)
+                    {
+                        System_Heads = reader2.ReadBytes(sectorCount);
+                    }
+                    if (dataRate == 0)
+                    {
+                        writer_side_1.Write(RecordType);
+                        if (RecordType == 0)
+                        {
+                            writer_side_1.Write(RecordTypeExtra);
+                        }
+                        writer_side_1.Write(cylinder);
+                        writer_side_1.Write(flags);
+                        writer_side_1.Write(sectorCount);
+                        writer_side_1.Write(encoding);
+                        writer_side_1.Write(Cylinder_Numbers);
+                        if ((flags & 0x80) != 0)
+                        {
+                            writer_side_1.Write(Cylinder_Map, 0, sectorCount);
+                        }
+                        if ((flags & 0x40) != 0)
+                        {
+                            writer_side_1.Write(System_Heads, 0, sectorCount);
+                        }
+                    }
+                    if (dataRate == 1)
+                    {
+                        writer_side_2.Write(RecordType);
+                        if (RecordType == 0)
+                        {
+                            writer_side_2.Write(RecordTypeExtra);
+                        }
+                        bool headMapEmpty = true;
+                        int lastHead = System_Heads.Length - 1;
+                        for (int i = 0; i <= lastHead; i++)
+                        {
+                            if (System_Heads[i] != 0)
+                            {
+                                headMapEmpty = false;
+                            }
+                        }
+                        byte side2Flags;
+                        if (headMapEmpty)
+                        {
+                            side2Flags = (byte) (flags & 0xbe);
+                        }
+                        else
+                        {
+                            side2Flags = (byte) (dataRate & 0xfe);
+                        }
+                        writer_side_2.Write(cylinder);
+                        writer_side_2.Write(side2Flags);
+                        writer_side_2.Write(sectorCount);
+                        writer_side_2.Write(encoding);
+                        writer_side_2.Write(Cylinder_Numbers);
+                        if ((side2Flags & 0x80) != 0)
+                        {
+                            writer_side_2.Write(Cylinder_Map, 0, sectorCount);
+                        }
+                        if ((side2Flags & 0x40) != 0)
+                        {
+                            writer_side_2.Write(System_Heads, 0, sectorCount);
+                        }
+                        side2_original_head_bit_set = true;
+                    }
+                    for (int j = 1; j <= sectorCount; j++)
+                    {
+                        byte SectorRecordType = reader2.ReadByte();
+                        if (dataRate == 0)
+                        {
+                            writer_side_1.Write(SectorRecordType);
+                        }
+                        if (dataRate == 1)
+                        {
+                            writer_side_2.Write(SectorRecordType);
+                        }
+                        if ((SectorRecordType > 0) && ((SectorRecordType % 2) != 0))
+                        {
+                            Buffer = reader2.ReadBytes(blen);
+                            if (dataRate == 0)
+                            {
+                                writer_side_1.Write(Buffer, 0, blen);
+                                disk1_not_blank = true;
+                            }
+                            if (dataRate == 1)
+                            {
+                                writer_side_2.Write(Buffer, 0, blen);
+                                disk2_not_blank = true;
+                            }
+                        }
+                        else if ((((SectorRecordType == 2) || (SectorRecordType == 4)) || (SectorRecordType == 6)) || (SectorRecordType == 8))
+                        {
+                            Buffer = reader2.ReadBytes(1);
+                            if (dataRate == 0)
+                            {
+                                writer_side_1.Write(Buffer, 0, 1);
+                            }
+                            if (dataRate == 1)
+                            {
+                                writer_side_2.Write(Buffer, 0, 1);
+                            }
+                        }
+                        else
+                        {
+                            reader2.BaseStream.Seek(reader2.BaseStream.Position + 1L, SeekOrigin.Begin);
+                        }
+                    }
+                }
+                reader2.Close();
+                writer_side_1.Close();
+                writer_side_2.Close();
+                if (!side2_original_head_bit_set)
+                {
+                    MyProject.Computer.FileSystem.DeleteFile(Filename2);
+                    errtext = "Single-sided disk, side 2 not written\r\n";
+                }
+                else if (!disk2_not_blank)
+                {
+                    errtext = "Side 2 appears to be formatted blank";
+                }
+                if (!disk1_not_blank)
+                {
+                    errtext = errtext + "Side 1 appears to be formatted blank\r\n";
+                }
+            }
+            catch (Exception exception1)
+            {
+                ProjectData.SetProjectError(exception1);
+                Exception exception = exception1;
+                errtext = "File not found or invalid format";
+                ProjectData.ClearProjectError();
+            }
+        }
+
+        public static object prompt(string filter)
+        {
+            OpenFileDialog dialog1 = new OpenFileDialog {
+                Multiselect = false,
+                Title = "Open Imagedisk Image",
+                Filter = "Image|" + filter
+            };
+            OpenFileDialog dialog = dialog1;
+            try
+            {
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    return dialog.FileName;
+                }
+                return "";
+            }
+            finally
+            {
+                if (dialog != null)
+                {
+                    dialog.Dispose();
+                }
+            }
+        }
+    }
+}
