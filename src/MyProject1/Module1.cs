@@ -217,7 +217,7 @@ namespace IMDSplit
                 }
                 else if (!disk2_not_blank)
                 {
-                    errtext = "Side 2 appears to be formatted blank";
+                    errtext = "Side 2 appears to be formatted blank\r\n";
                 }
                 if (!disk1_not_blank)
                 {
