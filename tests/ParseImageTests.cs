@@ -10,6 +10,7 @@ namespace IMDSplit.Tests
         private static readonly byte[] Header = Text("IMD 1.18: test\r\n\x1a");
         private static readonly byte[] Sectors = Join(new byte[] { 1 }, Enumerable.Repeat((byte) 0x41, 128).ToArray(), new byte[] { 2, 0xe5 });
         private static readonly byte[] BlankSectors = { 2, 0xe5, 2, 0xe5 };
+        private static readonly byte[] NoMaps = new byte[0];
         private readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 
         public ParseImageTests()
@@ -50,11 +51,10 @@ namespace IMDSplit.Tests
         [Fact]
         public void SplitsTwoSidedImageIntoOneFileASide()
         {
-            byte[] none = new byte[0];
             byte[] image = Join(
                 Header,
-                Track(0, 0x00, none, Sectors),
-                Track(0, 0x01, none, Sectors),
+                Track(0, 0x00, NoMaps, Sectors),
+                Track(0, 0x01, NoMaps, Sectors),
                 Track(1, 0x81, new byte[] { 1, 1 }, Sectors),
                 Track(2, 0xc1, new byte[] { 2, 2, 0, 0 }, Sectors),
                 Track(1, 0x80, new byte[] { 1, 1 }, Sectors),
@@ -65,20 +65,20 @@ namespace IMDSplit.Tests
             Assert.Equal("", errtext);
             Assert.Equal(Join(
                 Text("IMD 1.18: test\r\nSide-1\r\n\x1a"),
-                Track(0, 0x00, none, Sectors),
+                Track(0, 0x00, NoMaps, Sectors),
                 Track(1, 0x80, new byte[] { 1, 1 }, Sectors)), File.ReadAllBytes(name + "-1.imd"));
             Assert.Equal(Join(
                 Text("IMD 1.18: test\r\nSide-2\r\n\x1a"),
-                Track(0, 0x00, none, Sectors),
+                Track(0, 0x00, NoMaps, Sectors),
                 Track(1, 0x80, new byte[] { 1, 1 }, Sectors),
                 Track(2, 0x80, new byte[] { 2, 2 }, Sectors),
-                Track(3, 0x00, none, Sectors)), File.ReadAllBytes(name + "-2.imd"));
+                Track(3, 0x00, NoMaps, Sectors)), File.ReadAllBytes(name + "-2.imd"));
         }
 
         [Fact]
         public void SingleSidedImageWarnsAndLeavesNoSide2()
         {
-            byte[] image = Join(Header, Track(0, 0x00, new byte[0], Sectors));
+            byte[] image = Join(Header, Track(0, 0x00, NoMaps, Sectors));
 
             string name = Split(image, out string errtext);
 
@@ -90,7 +90,7 @@ namespace IMDSplit.Tests
         [Fact]
         public void BlankSidesWarnEachOnItsOwnLine()
         {
-            byte[] image = Join(Header, Track(0, 0x00, new byte[0], BlankSectors), Track(0, 0x01, new byte[0], BlankSectors));
+            byte[] image = Join(Header, Track(0, 0x00, NoMaps, BlankSectors), Track(0, 0x01, NoMaps, BlankSectors));
 
             Split(image, out string errtext);
 

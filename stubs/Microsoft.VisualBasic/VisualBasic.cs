@@ -20,7 +20,6 @@ namespace Microsoft.VisualBasic
         Ok = 1
     }
 
-    [StandardModule]
     public sealed class Interaction
     {
         public static string Command()
@@ -39,7 +38,6 @@ namespace Microsoft.VisualBasic
 namespace Microsoft.VisualBasic.CompilerServices
 {
     using System;
-    using System.Globalization;
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class StandardModuleAttribute : Attribute
