@@ -10,6 +10,7 @@ namespace IMDSplit.Tests
         private static readonly byte[] Header = Text("IMD 1.18: test\r\n\x1a");
         private static readonly byte[] Sectors = Join(new byte[] { 1 }, Enumerable.Repeat((byte) 0x41, 128).ToArray(), new byte[] { 2, 0xe5 });
         private static readonly byte[] BlankSectors = { 2, 0xe5, 2, 0xe5 };
+        private static readonly byte[] UnavailableSector = { 0, 2, 0xe5 };
         private static readonly byte[] NoMaps = new byte[0];
         private readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 
@@ -58,7 +59,8 @@ namespace IMDSplit.Tests
                 Track(1, 0x81, new byte[] { 1, 1 }, Sectors),
                 Track(2, 0xc1, new byte[] { 2, 2, 0, 0 }, Sectors),
                 Track(1, 0x80, new byte[] { 1, 1 }, Sectors),
-                Track(3, 0xc1, new byte[] { 3, 3, 1, 1 }, Sectors));
+                Track(3, 0xc1, new byte[] { 3, 3, 1, 1 }, Sectors),
+                Track(2, 0x00, NoMaps, UnavailableSector));
 
             string name = Split(image, out string errtext);
 
@@ -66,13 +68,26 @@ namespace IMDSplit.Tests
             Assert.Equal(Join(
                 Text("IMD 1.18: test\r\nSide-1\r\n\x1a"),
                 Track(0, 0x00, NoMaps, Sectors),
-                Track(1, 0x80, new byte[] { 1, 1 }, Sectors)), File.ReadAllBytes(name + "-1.imd"));
+                Track(1, 0x80, new byte[] { 1, 1 }, Sectors),
+                Track(2, 0x00, NoMaps, UnavailableSector)), File.ReadAllBytes(name + "-1.imd"));
             Assert.Equal(Join(
                 Text("IMD 1.18: test\r\nSide-2\r\n\x1a"),
                 Track(0, 0x00, NoMaps, Sectors),
                 Track(1, 0x80, new byte[] { 1, 1 }, Sectors),
                 Track(2, 0x80, new byte[] { 2, 2 }, Sectors),
-                Track(3, 0x00, NoMaps, Sectors)), File.ReadAllBytes(name + "-2.imd"));
+                Track(3, 0xc0, new byte[] { 3, 3, 1, 1 }, Sectors)), File.ReadAllBytes(name + "-2.imd"));
+        }
+
+        [Fact]
+        public void CommandLineSplitsAPathWithSpaces()
+        {
+            string file = Path.Combine(folder, "my disk.imd");
+            File.WriteAllBytes(file, Join(Header, Track(0, 0x00, NoMaps, Sectors), Track(0, 0x01, NoMaps, Sectors)));
+
+            Module1.Main(new[] { file });
+
+            Assert.True(File.Exists(Path.Combine(folder, "my disk-1.imd")));
+            Assert.True(File.Exists(Path.Combine(folder, "my disk-2.imd")));
         }
 
         [Fact]

@@ -18,7 +18,7 @@ namespace IMDSplit
         [STAThread]
         public static void Main(string[] strSubject)
         {
-            string str = Interaction.Command();
+            string str = string.Join(" ", strSubject);
             string errtext = "";
             if (str.Length <= 1)
             {
@@ -68,8 +68,8 @@ namespace IMDSplit
             try
             {
                 BinaryReader reader2 = new BinaryReader(File.Open(filelong, FileMode.Open, FileAccess.Read, FileShare.Read));
-                string Filename1 = filelong.Substring(0, filelong.ToUpper().IndexOf(".IMD")) + "-1.imd";
-                string Filename2 = filelong.Substring(0, filelong.ToUpper().IndexOf(".IMD")) + "-2.imd";
+                string Filename1 = filelong.Substring(0, filelong.ToUpper().LastIndexOf(".IMD")) + "-1.imd";
+                string Filename2 = filelong.Substring(0, filelong.ToUpper().LastIndexOf(".IMD")) + "-2.imd";
                 BinaryWriter writer_side_1 = new BinaryWriter(File.Open(Filename1, FileMode.Create, FileAccess.Write));
                 BinaryWriter writer_side_2 = new BinaryWriter(File.Open(Filename2, FileMode.Create, FileAccess.Write));
                 string str1 = "";
@@ -147,7 +147,7 @@ namespace IMDSplit
                         }
                         else
                         {
-                            side2Flags = (byte) (dataRate & 0xfe);
+                            side2Flags = (byte) (flags & 0xfe);
                         }
                         writer_side_2.Write(cylinder);
                         writer_side_2.Write(side2Flags);
@@ -201,7 +201,7 @@ namespace IMDSplit
                                 writer_side_2.Write(Buffer, 0, 1);
                             }
                         }
-                        else
+                        else if (SectorRecordType != 0)
                         {
                             reader2.BaseStream.Seek(reader2.BaseStream.Position + 1L, SeekOrigin.Begin);
                         }

@@ -5,8 +5,6 @@
 namespace Microsoft.VisualBasic
 {
     using Microsoft.VisualBasic.CompilerServices;
-    using System;
-    using System.Linq;
     using System.Reflection;
     using System.Windows.Forms;
 
@@ -22,11 +20,6 @@ namespace Microsoft.VisualBasic
 
     public sealed class Interaction
     {
-        public static string Command()
-        {
-            return string.Join(" ", Environment.GetCommandLineArgs().Skip(1));
-        }
-
         public static MsgBoxResult MsgBox(object Prompt, MsgBoxStyle Buttons, object Title)
         {
             string title = Title == null ? Assembly.GetEntryAssembly().GetName().Name : Conversions.ToString(Title);
