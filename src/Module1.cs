@@ -16,11 +16,11 @@ namespace IMDSplit
         [DllImport("kernel32.dll", CharSet=CharSet.Ansi, SetLastError=true, ExactSpelling=true)]
         public static extern bool FreeConsole();
         [STAThread]
-        public static void Main(string[] strSubject)
+        public static void Main(string[] args)
         {
-            string str = string.Join(" ", strSubject);
+            string commandLine = string.Join(" ", args);
             string errtext = "";
-            if (str.Length <= 1)
+            if (commandLine.Length <= 1)
             {
                 try
                 {
@@ -41,7 +41,7 @@ namespace IMDSplit
                 }
             }
             AttachConsole(-1);
-            ParseImage(str, ref errtext);
+            ParseImage(commandLine, ref errtext);
             if (Operators.CompareString(errtext, "", false) != 0)
             {
                 Console.WriteLine();
@@ -59,51 +59,51 @@ namespace IMDSplit
             bool disk1_not_blank = false;
             bool disk2_not_blank = false;
             byte[] Cylinder_Map = new byte[0x1b];
-            byte[] System_Heads = new byte[0x1b];
-            byte[] Cylinder_Numbers = new byte[0x1b];
+            byte[] Head_Map = new byte[0x1b];
+            byte[] Sector_Numbers = new byte[0x1b];
             byte[] Buffer = new byte[0x401];
             disk1_not_blank = false;
             disk2_not_blank = false;
             errtext = "";
             try
             {
-                BinaryReader reader2 = new BinaryReader(File.Open(filelong, FileMode.Open, FileAccess.Read, FileShare.Read));
+                BinaryReader reader = new BinaryReader(File.Open(filelong, FileMode.Open, FileAccess.Read, FileShare.Read));
                 string Filename1 = filelong.Substring(0, filelong.ToUpper().LastIndexOf(".IMD")) + "-1.imd";
                 string Filename2 = filelong.Substring(0, filelong.ToUpper().LastIndexOf(".IMD")) + "-2.imd";
                 BinaryWriter writer_side_1 = new BinaryWriter(File.Open(Filename1, FileMode.Create, FileAccess.Write));
                 BinaryWriter writer_side_2 = new BinaryWriter(File.Open(Filename2, FileMode.Create, FileAccess.Write));
-                string str1 = "";
+                string header = "";
                 char headerChar = '\0';
-                while ((headerChar != '\x001a') && (reader2.BaseStream.Position != reader2.BaseStream.Length))
+                while ((headerChar != '\x001a') && (reader.BaseStream.Position != reader.BaseStream.Length))
                 {
-                    headerChar = reader2.ReadChar();
-                    str1 = str1 + Conversions.ToString(headerChar);
+                    headerChar = reader.ReadChar();
+                    header = header + Conversions.ToString(headerChar);
                 }
-                writer_side_1.Write((str1.Substring(0, str1.Length - 1) + "Side-1\r\n\x001a").ToCharArray());
-                writer_side_2.Write((str1.Substring(0, str1.Length - 1) + "Side-2\r\n\x001a").ToCharArray());
-                while (reader2.BaseStream.Position < reader2.BaseStream.Length)
+                writer_side_1.Write((header.Substring(0, header.Length - 1) + "Side-1\r\n\x001a").ToCharArray());
+                writer_side_2.Write((header.Substring(0, header.Length - 1) + "Side-2\r\n\x001a").ToCharArray());
+                while (reader.BaseStream.Position < reader.BaseStream.Length)
                 {
-                    RecordType = reader2.ReadByte();
+                    RecordType = reader.ReadByte();
                     if (RecordType == 0)
                     {
-                        RecordTypeExtra = reader2.ReadByte();
+                        RecordTypeExtra = reader.ReadByte();
                     }
-                    byte cylinder = reader2.ReadByte();
-                    byte flags = reader2.ReadByte();
-                    byte dataRate = (byte) (flags & 0x3f);
-                    byte sectorCount = reader2.ReadByte();
-                    byte encoding = reader2.ReadByte();
-                    blen = (int) Math.Round((double) (128.0 * Math.Pow(2.0, (double) encoding)));
-                    Cylinder_Numbers = reader2.ReadBytes(sectorCount);
+                    byte cylinder = reader.ReadByte();
+                    byte flags = reader.ReadByte();
+                    byte head = (byte) (flags & 0x3f);
+                    byte sectorCount = reader.ReadByte();
+                    byte sizeCode = reader.ReadByte();
+                    blen = (int) Math.Round((double) (128.0 * Math.Pow(2.0, (double) sizeCode)));
+                    Sector_Numbers = reader.ReadBytes(sectorCount);
                     if ((flags & 0x80) != 0)
                     {
-                        Cylinder_Map = reader2.ReadBytes(sectorCount);
+                        Cylinder_Map = reader.ReadBytes(sectorCount);
                     }
                     if ((flags & 0x40) != 0)
                     {
-                        System_Heads = reader2.ReadBytes(sectorCount);
+                        Head_Map = reader.ReadBytes(sectorCount);
                     }
-                    if (dataRate == 0)
+                    if (head == 0)
                     {
                         writer_side_1.Write(RecordType);
                         if (RecordType == 0)
@@ -113,18 +113,18 @@ namespace IMDSplit
                         writer_side_1.Write(cylinder);
                         writer_side_1.Write(flags);
                         writer_side_1.Write(sectorCount);
-                        writer_side_1.Write(encoding);
-                        writer_side_1.Write(Cylinder_Numbers);
+                        writer_side_1.Write(sizeCode);
+                        writer_side_1.Write(Sector_Numbers);
                         if ((flags & 0x80) != 0)
                         {
                             writer_side_1.Write(Cylinder_Map, 0, sectorCount);
                         }
                         if ((flags & 0x40) != 0)
                         {
-                            writer_side_1.Write(System_Heads, 0, sectorCount);
+                            writer_side_1.Write(Head_Map, 0, sectorCount);
                         }
                     }
-                    if (dataRate == 1)
+                    if (head == 1)
                     {
                         writer_side_2.Write(RecordType);
                         if (RecordType == 0)
@@ -132,10 +132,10 @@ namespace IMDSplit
                             writer_side_2.Write(RecordTypeExtra);
                         }
                         bool headMapEmpty = true;
-                        int lastHead = System_Heads.Length - 1;
+                        int lastHead = Head_Map.Length - 1;
                         for (int i = 0; i <= lastHead; i++)
                         {
-                            if (System_Heads[i] != 0)
+                            if (Head_Map[i] != 0)
                             {
                                 headMapEmpty = false;
                             }
@@ -152,38 +152,38 @@ namespace IMDSplit
                         writer_side_2.Write(cylinder);
                         writer_side_2.Write(side2Flags);
                         writer_side_2.Write(sectorCount);
-                        writer_side_2.Write(encoding);
-                        writer_side_2.Write(Cylinder_Numbers);
+                        writer_side_2.Write(sizeCode);
+                        writer_side_2.Write(Sector_Numbers);
                         if ((side2Flags & 0x80) != 0)
                         {
                             writer_side_2.Write(Cylinder_Map, 0, sectorCount);
                         }
                         if ((side2Flags & 0x40) != 0)
                         {
-                            writer_side_2.Write(System_Heads, 0, sectorCount);
+                            writer_side_2.Write(Head_Map, 0, sectorCount);
                         }
                         side2_original_head_bit_set = true;
                     }
                     for (int j = 1; j <= sectorCount; j++)
                     {
-                        byte SectorRecordType = reader2.ReadByte();
-                        if (dataRate == 0)
+                        byte SectorRecordType = reader.ReadByte();
+                        if (head == 0)
                         {
                             writer_side_1.Write(SectorRecordType);
                         }
-                        if (dataRate == 1)
+                        if (head == 1)
                         {
                             writer_side_2.Write(SectorRecordType);
                         }
                         if ((SectorRecordType > 0) && ((SectorRecordType % 2) != 0))
                         {
-                            Buffer = reader2.ReadBytes(blen);
-                            if (dataRate == 0)
+                            Buffer = reader.ReadBytes(blen);
+                            if (head == 0)
                             {
                                 writer_side_1.Write(Buffer, 0, blen);
                                 disk1_not_blank = true;
                             }
-                            if (dataRate == 1)
+                            if (head == 1)
                             {
                                 writer_side_2.Write(Buffer, 0, blen);
                                 disk2_not_blank = true;
@@ -191,23 +191,23 @@ namespace IMDSplit
                         }
                         else if ((((SectorRecordType == 2) || (SectorRecordType == 4)) || (SectorRecordType == 6)) || (SectorRecordType == 8))
                         {
-                            Buffer = reader2.ReadBytes(1);
-                            if (dataRate == 0)
+                            Buffer = reader.ReadBytes(1);
+                            if (head == 0)
                             {
                                 writer_side_1.Write(Buffer, 0, 1);
                             }
-                            if (dataRate == 1)
+                            if (head == 1)
                             {
                                 writer_side_2.Write(Buffer, 0, 1);
                             }
                         }
                         else if (SectorRecordType != 0)
                         {
-                            reader2.BaseStream.Seek(reader2.BaseStream.Position + 1L, SeekOrigin.Begin);
+                            reader.BaseStream.Seek(reader.BaseStream.Position + 1L, SeekOrigin.Begin);
                         }
                     }
                 }
-                reader2.Close();
+                reader.Close();
                 writer_side_1.Close();
                 writer_side_2.Close();
                 if (!side2_original_head_bit_set)
