@@ -26,23 +26,20 @@ namespace IMDSplit
                 {
                     string filelong = Conversions.ToString(prompt("*.imd"));
                     ParseImage(filelong, ref errtext);
-                    if (Operators.CompareString(errtext, "", false) != 0)
+                    if (errtext != "")
                     {
                         Interaction.MsgBox(errtext, MsgBoxStyle.OkOnly, null);
                     }
                     return;
                 }
-                catch (Exception exception1)
+                catch (Exception)
                 {
-                    ProjectData.SetProjectError(exception1);
-                    Exception exception = exception1;
-                    ProjectData.ClearProjectError();
                     return;
                 }
             }
             AttachConsole(-1);
             ParseImage(commandLine, ref errtext);
-            if (Operators.CompareString(errtext, "", false) != 0)
+            if (errtext != "")
             {
                 Console.WriteLine();
                 Console.WriteLine(errtext);
@@ -62,8 +59,6 @@ namespace IMDSplit
             byte[] Head_Map = new byte[0x1b];
             byte[] Sector_Numbers = new byte[0x1b];
             byte[] Buffer = new byte[0x401];
-            disk1_not_blank = false;
-            disk2_not_blank = false;
             errtext = "";
             try
             {
@@ -77,7 +72,7 @@ namespace IMDSplit
                 while ((headerChar != '\x001a') && (reader.BaseStream.Position != reader.BaseStream.Length))
                 {
                     headerChar = reader.ReadChar();
-                    header = header + Conversions.ToString(headerChar);
+                    header = header + headerChar;
                 }
                 writer_side_1.Write((header.Substring(0, header.Length - 1) + "Side-1\r\n\x001a").ToCharArray());
                 writer_side_2.Write((header.Substring(0, header.Length - 1) + "Side-2\r\n\x001a").ToCharArray());
@@ -93,7 +88,7 @@ namespace IMDSplit
                     byte head = (byte) (flags & 0x3f);
                     byte sectorCount = reader.ReadByte();
                     byte sizeCode = reader.ReadByte();
-                    blen = (int) Math.Round((double) (128.0 * Math.Pow(2.0, (double) sizeCode)));
+                    blen = (int) Math.Round(128.0 * Math.Pow(2.0, sizeCode));
                     Sector_Numbers = reader.ReadBytes(sectorCount);
                     if ((flags & 0x80) != 0)
                     {
@@ -132,8 +127,7 @@ namespace IMDSplit
                             writer_side_2.Write(RecordTypeExtra);
                         }
                         bool headMapEmpty = true;
-                        int lastHead = Head_Map.Length - 1;
-                        for (int i = 0; i <= lastHead; i++)
+                        for (int i = 0; i < Head_Map.Length; i++)
                         {
                             if (Head_Map[i] != 0)
                             {
@@ -224,23 +218,19 @@ namespace IMDSplit
                     errtext = errtext + "Side 1 appears to be formatted blank\r\n";
                 }
             }
-            catch (Exception exception1)
+            catch (Exception)
             {
-                ProjectData.SetProjectError(exception1);
-                Exception exception = exception1;
                 errtext = "File not found or invalid format";
-                ProjectData.ClearProjectError();
             }
         }
 
         public static object prompt(string filter)
         {
-            OpenFileDialog dialog1 = new OpenFileDialog {
+            OpenFileDialog dialog = new OpenFileDialog {
                 Multiselect = false,
                 Title = "Open Imagedisk Image",
                 Filter = "Image|" + filter
             };
-            OpenFileDialog dialog = dialog1;
             try
             {
                 if (dialog.ShowDialog() == DialogResult.OK)

@@ -39,39 +39,9 @@ namespace Microsoft.VisualBasic.CompilerServices
 
     public sealed class Conversions
     {
-        public static string ToString(char Value)
-        {
-            return Value.ToString();
-        }
-
         public static string ToString(object Value)
         {
             return Value == null ? null : Value.ToString();
-        }
-    }
-
-    public sealed class Operators
-    {
-        public static int CompareString(string Left, string Right, bool TextCompare)
-        {
-            StringComparison comparison = TextCompare ? StringComparison.CurrentCultureIgnoreCase : StringComparison.Ordinal;
-            return Math.Sign(string.Compare(Left ?? "", Right ?? "", comparison));
-        }
-    }
-
-    public sealed class ProjectData
-    {
-        [ThreadStatic]
-        private static Exception projectError;
-
-        public static void SetProjectError(Exception ex)
-        {
-            projectError = ex;
-        }
-
-        public static void ClearProjectError()
-        {
-            projectError = null;
         }
     }
 }
